@@ -18,7 +18,7 @@ namespace MultiVirtualDesktop.Tests
     // Starts the program once, as Program.Main does, on the stand-in desktop (stubs/desktop): 4 virtual desktops,
     // screens of 1024x768 and 800x600, both at 0,0. Mono's WinForms can't run it again in the same process
     // (Application.Exit's quit goes to the first UI thread, and a run leaves messages behind that reach the next).
-    public class Program : IDisposable
+    public class ProgramRun : IDisposable
     {
         public static readonly string ConfigHome = Path.Combine(Path.GetTempPath(), "MultiVirtualDesktop.Tests");
         public static readonly string Folder = Path.Combine(ConfigHome, "MultiVirtualDesktop");
@@ -28,7 +28,7 @@ namespace MultiVirtualDesktop.Tests
         public FMain Form;
         volatile Control _uiControl;
 
-        public Program()
+        public ProgramRun()
         {
             // Mono's ApplicationData: keeps the tests away from the user's settings and wallpapers
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
@@ -81,12 +81,12 @@ namespace MultiVirtualDesktop.Tests
 
     // Drives FMain through its own controls and handlers, as a user does
     [TestCaseOrderer("MultiVirtualDesktop.Tests.WrittenOrder", "MultiVirtualDesktop.Tests")]
-    public class FMainTests : IClassFixture<Program>
+    public class FMainTests : IClassFixture<ProgramRun>
     {
         const string Run = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
-        readonly Program _program;
+        readonly ProgramRun _program;
 
-        public FMainTests(Program program)
+        public FMainTests(ProgramRun program)
         {
             _program = program;
         }
@@ -101,7 +101,7 @@ namespace MultiVirtualDesktop.Tests
             var table = Field<TableLayoutPanel>("tableLayoutPanelMain");
             Assert.Equal(4, On(() => table.RowStyles.Cast<RowStyle>().Count(r => r.Height > 0)));
             Assert.Equal(2, On(() => table.ColumnStyles.Cast<ColumnStyle>().Count(c => c.Width > 0)));
-            Assert.Equal(Program.Red, On(() => Find("txtPic00").Text));
+            Assert.Equal(ProgramRun.Red, On(() => Find("txtPic00").Text));
             Assert.True(On(() => Field<CheckBox>("checkBoxAutorun").Checked));
         }
 
@@ -125,7 +125,7 @@ namespace MultiVirtualDesktop.Tests
         [Fact]
         public void PickedPicture_ShowsItsPreview()
         {
-            On(() => Find("txtPic11").Text = Picture(Path.Combine(Program.ConfigHome, "green.bmp"), 30, 20, Color.Green));
+            On(() => Find("txtPic11").Text = Picture(Path.Combine(ProgramRun.ConfigHome, "green.bmp"), 30, 20, Color.Green));
             Assert.Equal(new Size(30, 20), On(() => ((PictureBox)Find("pBox11")).Image.Size));
         }
 
@@ -134,11 +134,11 @@ namespace MultiVirtualDesktop.Tests
         {
             Click("btnOk");
             Tray("Show/Hide");
-            On(() => Find("txtPic00").Text = Picture(Path.Combine(Program.ConfigHome, "blue.bmp"), 20, 10, Color.Blue));
-            On(() => Find("txtPic01").Text = Program.Red);
+            On(() => Find("txtPic00").Text = Picture(Path.Combine(ProgramRun.ConfigHome, "blue.bmp"), 20, 10, Color.Blue));
+            On(() => Find("txtPic01").Text = ProgramRun.Red);
 
             Click("btnCancel");
-            Assert.Equal(Program.Red, On(() => Find("txtPic00").Text));
+            Assert.Equal(ProgramRun.Red, On(() => Find("txtPic00").Text));
             Assert.Equal("", On(() => Find("txtPic01").Text));
             Assert.False(On(() => _program.Form.Visible));
         }
@@ -146,20 +146,20 @@ namespace MultiVirtualDesktop.Tests
         [Fact]
         public void Ok_SavesSettingsAndOneSpannedWallpaperPerDesktop()
         {
-            var wide = Picture(Path.Combine(Program.ConfigHome, "wide.bmp"), 200, 100, Color.Red);
+            var wide = Picture(Path.Combine(ProgramRun.ConfigHome, "wide.bmp"), 200, 100, Color.Red);
             Tray("Show/Hide");
             On(() => Find("txtPic00").Text = wide);
             On(() => Field<CheckBox>("checkBoxAutorun").Checked = false);
             Click("btnOk");
 
-            var lines = File.ReadAllLines(Program.Settings);
+            var lines = File.ReadAllLines(ProgramRun.Settings);
             Assert.Equal(9 * 9 + 1, lines.Length);
             Assert.Equal(new[] { "00;" + wide, "01;", "02;" }, lines.Take(3));
             Assert.Equal("--", lines.Last());
             for (int desktop = 0; desktop < 4; desktop++)
-                using (var wallpaper = new Bitmap(Path.Combine(Program.Folder, $"BigDesktopWallpaper_{desktop}.bmp")))
+                using (var wallpaper = new Bitmap(Path.Combine(ProgramRun.Folder, $"BigDesktopWallpaper_{desktop}.bmp")))
                     Assert.Equal(new Size(1024, 768), wallpaper.Size);
-            using (var wallpaper = new Bitmap(Path.Combine(Program.Folder, "BigDesktopWallpaper_0.bmp")))
+            using (var wallpaper = new Bitmap(Path.Combine(ProgramRun.Folder, "BigDesktopWallpaper_0.bmp")))
             {
                 // Screen 0 shows the picture fitted at 1024x512 from y 128; screen 1's empty cell is black
                 Assert.Equal(Color.Red.ToArgb(), wallpaper.GetPixel(900, 400).ToArgb());
@@ -193,7 +193,7 @@ namespace MultiVirtualDesktop.Tests
             try
             {
                 Process.Start("wmctrl", "-s 1").WaitForExit();
-                Assert.True(SpinWait.SpinUntil(() => File.Exists(fehbg) && File.ReadAllText(fehbg).Contains(Path.Combine(Program.Folder, "BigDesktopWallpaper_1.bmp")), 5000));
+                Assert.True(SpinWait.SpinUntil(() => File.Exists(fehbg) && File.ReadAllText(fehbg).Contains(Path.Combine(ProgramRun.Folder, "BigDesktopWallpaper_1.bmp")), 5000));
             }
             finally
             {
