@@ -67,6 +67,10 @@ namespace MultiVirtualDesktop.Tests
 
         public T Field<T>(string name) => (T)typeof(FMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
 
+        // Calls a handler or method of FMain's that nothing public reaches
+        public void Call(string method, params object[] args) =>
+            typeof(FMain).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, args);
+
         public void On(Action action) => _uiControl.Invoke(action);
 
         public T On<T>(Func<T> func) => (T)_uiControl.Invoke(func);
@@ -116,8 +120,7 @@ namespace MultiVirtualDesktop.Tests
             Assert.True(On(() => _program.Form.Visible));
 
             Tray("Show/Hide");
-            On(() => typeof(FMain).GetMethod("notifyIcon1_MouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(_program.Form, new object[] { null, null }));
+            On(() => _program.Call("notifyIcon1_MouseDoubleClick", null, null));
             Settle();
             Assert.True(On(() => _program.Form.Visible));
         }
@@ -223,7 +226,7 @@ namespace MultiVirtualDesktop.Tests
             using (var picture = new Bitmap(width, height))
             {
                 var args = new object[] { picture, new Rectangle(0, 0, 1024, 768) };
-                typeof(FMain).GetMethod("MaintainAspectRatio", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_program.Form, args);
+                _program.Call("MaintainAspectRatio", args);
                 return (Rectangle)args[1];
             }
         }
