@@ -208,8 +208,8 @@ namespace MultiVirtualDesktop
                     var tbox = (TextBox)tableLayoutPanelMain.Controls.Find("txtPic" + mykey, true)[0];
                     ncolChoosenWallpapers[ncol] = tbox.Text;
                 }
-                var collagePic = PrepareCollage(ncolChoosenWallpapers);
-                collagePic.Save(_wallpaperFilename.Replace("XX", nrow.ToString()), System.Drawing.Imaging.ImageFormat.Bmp);
+                using (var collagePic = PrepareCollage(ncolChoosenWallpapers))
+                    collagePic.Save(_wallpaperFilename.Replace("XX", nrow.ToString()), System.Drawing.Imaging.ImageFormat.Bmp);
             }
             _lastDesktop = -1;
             HideForm();
@@ -408,6 +408,7 @@ namespace MultiVirtualDesktop
                 AddImageToDesktop(bg, g,
                     pics[i], bSize, scrIndex);
             }
+            g.Dispose();
 
             return bg;
         }
@@ -519,6 +520,7 @@ namespace MultiVirtualDesktop
             {
                 g.DrawImage(img, bounds, src, GraphicsUnit.Pixel);
             }
+            img.Dispose();
         }
         private double MaintainAspectRatio(Bitmap img, ref Rectangle bounds)
         {
