@@ -188,7 +188,7 @@ namespace MultiVirtualDesktop
             {
                 if (rkApp.GetValue("MultiVirtualDesktop") == null)
                 {
-                    rkApp.SetValue("MultiVirtualDesktop", "\"" + Application.ExecutablePath.ToString() + "\"");
+                    rkApp.SetValue("MultiVirtualDesktop", "\"" + Application.ExecutablePath + "\"");
                 }
             }
             else
@@ -240,10 +240,9 @@ namespace MultiVirtualDesktop
             mykey = mykey.Substring(mykey.Length - 2);
             var pBox = (PictureBox)tableLayoutPanelMain.Controls.Find("pBox" + mykey, true)[0];
             pBox.SizeMode = PictureBoxSizeMode.Zoom;
-            string text = txtctr.Text;
             try
             {
-                pBox.Image = Image.FromFile(text);
+                pBox.Image = Image.FromFile(txtctr.Text);
             }
             catch
             {
